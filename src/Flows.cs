@@ -1114,8 +1114,9 @@ namespace Flowvis
         private void Flows_SizeChanged(object sender, EventArgs e)
         {
             // Rendering is skipped while the window edge is dragged. Flows_ResizeEnd renders once
-            // the drag has finished.
-            if (!isResizing)
+            // the drag has finished. Mono's auto-scaling resizes the form inside
+            // InitializeComponent, before the renderer exists.
+            if (!isResizing && renderer != null)
                 renderer.Render();
 
             transferBg.UpdateSize();

@@ -85,7 +85,7 @@ namespace Flowvis
         Color streamlineFixedColor = Color.LightGreen;
         #endregion
 
-        Flows.GridHeaderData ghd = null;
+        Flows.GridHeaderData ghd;
         Vector3[,] resampledStreamvectors;
 
         #endregion
