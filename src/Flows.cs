@@ -1108,6 +1108,9 @@ namespace Flowvis
 
         private void Flows_Activated(object sender, EventArgs e)
         {
+            // Mono raises no Resize when a minimized window is restored, only Activated, so the
+            // anchors are checked here too.
+            OnResize(e);
             renderer.Render();
         }
 

@@ -326,13 +326,21 @@ namespace Flowvis
                 {
                     effect.Technique = "Streamlines";
                     device.VertexFormat = CustomVertex.PositionColored.Format;
-                    streamlines.ForEach(RenderStreamline);
+                    try
+                    {
+                        streamlines.ForEach(RenderStreamline);
+                    }
+                    catch (InvalidOperationException) { }   //the worker has changed the collection, but better chance next frame
                 }
                 #endregion
                 #region singularities
                 if (renderSingularities)
                 {
-                    singularities.ForEach(RenderSingularityIcons);
+                    try
+                    {
+                        singularities.ForEach(RenderSingularityIcons);
+                    }
+                    catch (InvalidOperationException) { }   //the worker has changed the collection, but better chance next frame
                 }
                 #endregion
                 #region DEBUG
