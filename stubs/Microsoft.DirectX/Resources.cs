@@ -64,7 +64,12 @@ namespace Microsoft.DirectX.Direct3D
         private Array vertices;
         private bool disposed;
 
-        public event EventHandler Created;
+        // The buffer is never lost, so it is never created again.
+        public event EventHandler Created
+        {
+            add { }
+            remove { }
+        }
 
         public VertexBuffer(Type typeVertexType, int numVerts, Device device, Usage usage, VertexFormats vertexFormat, Pool pool)
         {
@@ -88,7 +93,6 @@ namespace Microsoft.DirectX.Direct3D
         public void Dispose()
         {
             disposed = true;
-            Created = null;
         }
     }
 
