@@ -132,7 +132,7 @@ namespace Flowvis
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            transferDisplay.Width = this.Width - 190;
+            transferDisplay.Width = this.Width - transferDisplay.Left;
             transferDisplay.Refresh();
             base.OnPaint(e);
         }
@@ -159,7 +159,7 @@ namespace Flowvis
 
         public void UpdateSize()
         {
-            transferDisplay.Width = this.Width - 190;
+            transferDisplay.Width = this.Width - transferDisplay.Left;
             transferDisplay.Refresh();
         }
 

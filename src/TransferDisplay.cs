@@ -275,12 +275,19 @@ namespace Flowvis
 
             using (Font font = new Font(Font, FontStyle.Bold))
             {
-                g.DrawString(legendStart, font, Brushes.White, 2, 8);
-                SizeF endSize = g.MeasureString(legendEnd, font);
-                g.DrawString(legendEnd, font, Brushes.White, Width - endSize.Width - 2, 8);
-                SizeF titleSize = g.MeasureString(legendTitle, font);
-                g.DrawString(legendTitle, font, Brushes.White, (Width - titleSize.Width) / 2, 8);
+                DrawLegendText(g, font, legendStart, 2);
+                DrawLegendText(g, font, legendEnd, Width - g.MeasureString(legendEnd, font).Width - 2);
+                DrawLegendText(g, font, legendTitle, (Width - g.MeasureString(legendTitle, font).Width) / 2);
             }
+        }
+
+        /// <summary>
+        /// White text with a black shadow, readable on any part of the gradient.
+        /// </summary>
+        private void DrawLegendText(Graphics g, Font font, string text, float x)
+        {
+            g.DrawString(text, font, Brushes.Black, x + 1, 9);
+            g.DrawString(text, font, Brushes.White, x, 8);
         }
 
         public void SetLegend(string legendTitle, string legendStart, string legendEnd)

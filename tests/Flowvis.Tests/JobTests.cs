@@ -314,7 +314,7 @@ namespace Flowvis.Tests
 
             flows.Size = new Size(flows.Width - 200, flows.Height - 100);
             Application.DoEvents();
-            Assert.Equal(transfer.Width - 190, Get<TransferDisplay>(transfer, "transferDisplay").Width);
+            Assert.Equal(transfer.Width, Get<TransferDisplay>(transfer, "transferDisplay").Right);
             Assert.Equal(Renderer.Device.Viewport.Width, Control<Panel>("panelRenderer").Width);
 
             // Minimising needs a window manager, which openbox is for this part. Once restored, the
