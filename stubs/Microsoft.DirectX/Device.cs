@@ -9,34 +9,31 @@ namespace Microsoft.DirectX.Direct3D
 {
     #region Enums
 
-    public enum DeviceType { Hardware = 1, Reference = 2, Software = 3 }
+    public enum DeviceType { Hardware, Reference, Software }
     [Flags]
-    public enum CreateFlags { SoftwareVertexProcessing = 0x20, HardwareVertexProcessing = 0x40, PureDevice = 0x10 }
-    public enum SwapEffect { Discard = 1, Flip = 2, Copy = 3 }
-    public enum DepthFormat { Unknown = 0, D16 = 80 }
+    public enum CreateFlags { None = 0, HardwareVertexProcessing = 1, PureDevice = 2 }
+    public enum SwapEffect { Discard, Flip, Copy }
+    public enum DepthFormat { Unknown, D16 }
     [Flags]
-    public enum ClearFlags { Target = 1, ZBuffer = 2, Stencil = 4 }
-    public enum PrimitiveType { PointList = 1, LineList = 2, LineStrip = 3, TriangleList = 4, TriangleStrip = 5 }
-    public enum Blend { Zero = 1, One = 2, SourceAlpha = 5, InvSourceAlpha = 6, DestinationColor = 9 }
-    public enum Cull { None = 1, Clockwise = 2, CounterClockwise = 3 }
-    public enum FillMode { Point = 1, WireFrame = 2, Solid = 3 }
-    public enum TextureFilter { None = 0, Point = 1, Linear = 2 }
-    public enum LightType { Point = 1, Spot = 2, Directional = 3 }
-    public enum ShaderFlags { None = 0 }
+    public enum ClearFlags { None = 0, Target = 1, ZBuffer = 2 }
+    public enum PrimitiveType { LineStrip, TriangleList, TriangleStrip }
+    public enum Blend { SourceAlpha, InvSourceAlpha, DestinationColor }
+    public enum Cull { None, Clockwise, CounterClockwise }
+    public enum FillMode { Solid, WireFrame }
+    public enum TextureFilter { None, Linear }
+    public enum LightType { Directional }
+    public enum ShaderFlags { None }
     [Flags]
-    public enum Usage { None = 0, RenderTarget = 1, WriteOnly = 8, Dynamic = 0x200 }
-    public enum Pool { Default = 0, Managed = 1, SystemMemory = 2 }
+    public enum Usage { None = 0, RenderTarget = 1, WriteOnly = 2, Dynamic = 4 }
+    public enum Pool { Default, Managed }
     [Flags]
     public enum LockFlags { None = 0 }
     [Flags]
-    public enum VertexFormats { None = 0, Position = 2, Diffuse = 0x40, Texture1 = 0x100 }
+    public enum VertexFormats { None = 0, Position = 1, Diffuse = 2, Texture1 = 4 }
     [Flags]
     public enum SpriteFlags { None = 0 }
-    public enum FX { None = 0 }
-    public enum Format
-    {
-        Unknown = 0, A8R8G8B8 = 21, A16B16G16R16 = 36, A16B16G16R16F = 113, A32B32G32R32F = 116
-    }
+    public enum FX { None }
+    public enum Format { Unknown, A8R8G8B8, A16B16G16R16, A16B16G16R16F, A32B32G32R32F }
 
     #endregion
 

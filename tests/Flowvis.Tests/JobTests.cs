@@ -245,6 +245,39 @@ namespace Flowvis.Tests
             WaitForStreamlines();
             Assert.InRange(Streamlines.Count, 1, lines.Count - 1);
 
+            // Every other integration setting restarts it too, the seed point look-up showing.
+            Control<CheckBox>("checkBoxShowSeedpontLookup").Checked = true;
+            Action<string, int> slide = (name, value) =>
+            {
+                Control<TrackBar>("trackBar" + name).Value = value;
+                Call(flows, "trackBar" + name + "_MouseUp", null, null);
+            };
+            Action[] settings =
+            {
+                () => Control<ComboBox>("comboBoxIntegrationMethod").SelectedIndex = 1,
+                () => slide("DTest", 30),
+                () => slide("DT", 10000),
+                () => Control<CheckBox>("checkBoxEmboss").Checked = true,
+                () => slide("StreamlineWidth", 100),
+                () => Control<ComboBox>("comboBoxTextureGenerationMode").SelectedIndex = 2,
+                () => slide("TextureWidth", 20),
+                () => Control<CheckBox>("checkBoxGlyphMapping").Checked = true,
+                () => slide("GlyphSize", 8),
+                () => slide("SingularityThreshold", 100),
+            };
+            Label count = Control<Label>("labelCurrentlyAnalyzingNo");
+            foreach (Action change in settings)
+            {
+                count.Text = "none";
+                change();
+                WaitForStreamlines();
+                Assert.Equal("" + Streamlines.Count, count.Text);
+            }
+            Assert.NotNull(Get(Renderer, "vertexBufferDebug"));
+
+            Control<ComboBox>("comboBoxStreamlineColorAcc").SelectedIndex = 2;
+            Assert.Equal(1, EffectValue("streamlineColorAccordingTo"));
+            Assert.Equal("Pressure", Legend(Control<Transfer>("transferStreamlines"))[0]);
             Control<CheckBox>("checkBoxRenderSingularities").Checked = false;
             Assert.False(Renderer.RenderSingularities);
         }
