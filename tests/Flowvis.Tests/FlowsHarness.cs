@@ -163,38 +163,55 @@ namespace Flowvis.Tests
         }
 
         /// <summary>
-        /// Answers the next dialogs beside the Flows window in turn, from another thread, the way a
-        /// user would: a path is typed into a file dialog's name box and opened, null presses
-        /// Cancel, and any other text presses the button of that text. Each dialog's caption, and
-        /// the status bar's text while it was up, are kept in seen.
+        /// Answers the next dialogs beside the Flows window in turn, the way a user would: a path
+        /// is typed into a file dialog's name box and opened, null presses Cancel, and any other
+        /// text presses the button of that text. A timer on the test's thread does it, as it ticks
+        /// in the dialogs' own loops too; each dialog is answered once it has been up a while, as
+        /// Mono's drop what reaches them sooner. Each dialog's caption, the status bar's text and
+        /// the dialog's strings are kept in seen.
         /// </summary>
-        public Thread Answer(List<string> seen, params string[] answers)
+        public void Answer(List<string> seen, params string[] answers)
         {
-            Thread thread = new Thread(() =>
+            Queue<string> queue = new Queue<string>(answers);
+            Form current = null;
+            string caption = null;
+            DateTime since = DateTime.MaxValue;
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 50;
+            timer.Tick += (sender, e) =>
             {
-                foreach (string answer in answers)
+                try
                 {
-                    Form dialog = null;
-                    for (int i = 0; i < 4000 && dialog == null; i++)
-                    {
-                        Thread.Sleep(5);
-                        dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is Flows) && f.Visible && f.IsHandleCreated);
-                    }
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is Flows) && f.Visible);
                     if (dialog == null)
                         return;
-                    // Until its modal loop runs, the dialog drops what is invoked on it.
-                    Thread.Sleep(500);
+                    // A file dialog shown twice is the same form, with another caption.
+                    if (dialog != current || dialog.Text != caption)
+                    {
+                        current = dialog;
+                        caption = dialog.Text;
+                        since = DateTime.Now;
+                        return;
+                    }
+                    if (DateTime.Now - since < TimeSpan.FromMilliseconds(400))
+                        return;
+                    string answer = queue.Dequeue();
+                    if (queue.Count == 0)
+                        timer.Dispose();
+                    current = null;
                     if (seen != null)
-                        seen.Add(dialog.Text + "|" + (flows == null ? "" : StatusText) + "|" + Texts(dialog));
-                    dialog.BeginInvoke(new Action(() => Press(dialog, answer)));
-                    // A file dialog shown twice is the same form; it is answered again once hidden.
-                    for (int i = 0; i < 4000 && dialog.Visible; i++)
-                        Thread.Sleep(5);
+                        seen.Add(caption + "|" + (flows == null ? "" : StatusText) + "|" + Texts(dialog));
+                    if (dialog.InvokeRequired)
+                        dialog.BeginInvoke(new Action(() => Press(dialog, answer)));
+                    else
+                        Press(dialog, answer);
                 }
-            });
-            thread.IsBackground = true;
-            thread.Start();
-            return thread;
+                catch (InvalidOperationException)
+                {
+                    // Another thread opened a form meanwhile; the next tick looks again.
+                }
+            };
+            timer.Start();
         }
 
         private static void Press(Form dialog, string answer)

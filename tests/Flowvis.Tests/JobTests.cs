@@ -46,9 +46,8 @@ namespace Flowvis.Tests
             Directory.CreateDirectory(Path.Combine(dataFolder, "empty"));
             Environment.CurrentDirectory = Path.Combine(dataFolder, "empty");
             List<string> seen = new List<string>();
-            Thread answering = Answer(seen, "OK");
+            Answer(seen, "OK");
             typeof(Flows).Assembly.GetType("Flowvis.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
-            answering.Join();
             Assert.Contains("Could not start the rendering-engine", seen.Single());
         }
 
@@ -357,11 +356,17 @@ namespace Flowvis.Tests
             {
                 try
                 {
-                    Thread.Sleep(1000);
-                    flows.WindowState = FormWindowState.Minimized;
-                    PumpUntil(() => panel.Anchor == AnchorStyles.None);
-                    flows.WindowState = FormWindowState.Normal;
-                    PumpUntil(() => panel.Anchor == (AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right));
+                    // Asked again until openbox has taken the window over.
+                    PumpUntil(() =>
+                    {
+                        flows.WindowState = FormWindowState.Minimized;
+                        return panel.Anchor == AnchorStyles.None;
+                    });
+                    PumpUntil(() =>
+                    {
+                        flows.WindowState = FormWindowState.Normal;
+                        return panel.Anchor == (AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right);
+                    });
                     int width = panel.Width;
                     flows.Width -= 100;
                     PumpUntil(() => panel.Width == width - 100);
