@@ -167,8 +167,8 @@ namespace Flowvis.Tests
         /// is typed into a file dialog's name box and opened, null presses Cancel, and any other
         /// text presses the button of that text. A timer on the test's thread does it, as it ticks
         /// in the dialogs' own loops too; each dialog is answered once it has been up a while, as
-        /// Mono's drop what reaches them sooner. Each dialog's caption, the status bar's text and
-        /// the dialog's strings are kept in seen.
+        /// Mono's dialogs drop what reaches them sooner. Each dialog's caption, the status bar's
+        /// text and the dialog's strings are kept in seen.
         /// </summary>
         public void Answer(List<string> seen, params string[] answers)
         {
