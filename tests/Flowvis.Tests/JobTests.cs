@@ -356,17 +356,22 @@ namespace Flowvis.Tests
             {
                 try
                 {
-                    // Asked again until openbox has taken the window over.
-                    PumpUntil(() =>
+                    // Asked again each second until openbox has taken the window over.
+                    Action<FormWindowState, AnchorStyles> reach = (state, anchor) =>
                     {
-                        flows.WindowState = FormWindowState.Minimized;
-                        return panel.Anchor == AnchorStyles.None;
-                    });
-                    PumpUntil(() =>
-                    {
-                        flows.WindowState = FormWindowState.Normal;
-                        return panel.Anchor == (AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right);
-                    });
+                        DateTime next = DateTime.Now;
+                        PumpUntil(() =>
+                        {
+                            if (DateTime.Now >= next && panel.Anchor != anchor)
+                            {
+                                flows.WindowState = state;
+                                next = DateTime.Now.AddSeconds(1);
+                            }
+                            return panel.Anchor == anchor;
+                        });
+                    };
+                    reach(FormWindowState.Minimized, AnchorStyles.None);
+                    reach(FormWindowState.Normal, AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right);
                     int width = panel.Width;
                     flows.Width -= 100;
                     PumpUntil(() => panel.Width == width - 100);
