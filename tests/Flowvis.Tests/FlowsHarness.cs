@@ -61,20 +61,6 @@ namespace Flowvis.Tests
             return (T)Get(target, name);
         }
 
-        public static void Set(object target, string name, object value)
-        {
-            for (Type type = target.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, ANY | BindingFlags.DeclaredOnly);
-                if (field != null)
-                {
-                    field.SetValue(target, value);
-                    return;
-                }
-            }
-            throw new MissingMemberException(target.GetType().Name, name);
-        }
-
         public static object Call(object target, string name, params object[] args)
         {
             for (Type type = target.GetType(); type != null; type = type.BaseType)
@@ -262,15 +248,6 @@ namespace Flowvis.Tests
             Call(flows, "buttonOpenFile_Click", null, EventArgs.Empty);
             PumpUntil(() => !LoadWorker.IsBusy);
             PumpUntil(() => StatusText != "Loading ...");
-        }
-
-        /// <summary>
-        /// Starts the streamlines layer with a click on its box and waits for the integration.
-        /// </summary>
-        public void ToggleLayer(string layer)
-        {
-            Call(flows, "checkBox" + layer + "Layer_MouseClick", null, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
-            WaitForStreamlines();
         }
 
         public void WaitForStreamlines()
