@@ -201,11 +201,12 @@ namespace Flowvis
         /// </summary>
         private Flowdata LoadFile(string[] filenames, BackgroundWorker worker, DoWorkEventArgs e)
         {
+            BinaryReader reader = null;
             try
             {
                 #region Open GRI-File
 
-                BinaryReader reader = new BinaryReader(File.OpenRead(filenames[0]));
+                reader = new BinaryReader(File.OpenRead(filenames[0]));
                 byte[] buffer = reader.ReadBytes(40);
                 string tmpGridHeader = "";
                 char tmpChar = ' ';
@@ -370,13 +371,19 @@ namespace Flowvis
             }
             catch (Exception ex)
             {
-                this.statusBar.Text = "Error opening the selected file.";
+                this.BeginInvoke(new MethodInvoker(delegate { this.statusBar.Text = "Error opening the selected file."; }));
 
                 ShowErrorMsg(ex);
                 // Cancelling here, rather than rethrowing, sends errors through the cancelled
                 // branch of RunWorkerCompleted, so e.Error stays null for read failures.
                 e.Cancel = true;
                 return null;
+            }
+            finally
+            {
+                // closes the file that is open when a load is cancelled or fails
+                if (reader != null)
+                    reader.Close();
             }
         }
 
@@ -988,8 +995,8 @@ namespace Flowvis
             renderer.DoStreamlineTapering = checkBoxTapering.Checked;
 
             labelStreamlineWidth.Enabled = trackBarStreamlineWidth.Enabled = checkBoxTapering.Checked;
-            // Emboss stays available while tapering is checked or the glyph box is enabled.
-            checkBoxEmboss.Enabled = checkBoxTapering.Checked || checkBoxGlyphMapping.Enabled;
+            // Emboss stays available while tapering or glyph mapping is checked.
+            checkBoxEmboss.Enabled = checkBoxTapering.Checked || checkBoxGlyphMapping.Checked;
         }
 
         private void checkBoxEmboss_CheckedChanged(object sender, EventArgs e)
@@ -1038,7 +1045,7 @@ namespace Flowvis
 
             renderer.DoGlyphMapping = checkBoxGlyphMapping.Checked;
             labelGlyphSize.Enabled = trackBarGlyphSize.Enabled = checkBoxGlyphMapping.Checked;
-            checkBoxEmboss.Enabled = checkBoxTapering.Checked || checkBoxGlyphMapping.Enabled;
+            checkBoxEmboss.Enabled = checkBoxTapering.Checked || checkBoxGlyphMapping.Checked;
         }
 
         private void trackBarGlyphSize_Scroll(object sender, EventArgs e)

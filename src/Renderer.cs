@@ -58,11 +58,13 @@ namespace Flowvis
             public VertexBuffer vb;
             public List<Vector2> streamlineSamplepoints;
             public int numVerts;
-            public Streamline(VertexBuffer vb, List<Vector2> streamlineSamplepoints, int numVerts)
+            public CustomVertex.PositionColored[] verts;
+            public Streamline(VertexBuffer vb, List<Vector2> streamlineSamplepoints, int numVerts, CustomVertex.PositionColored[] verts)
             {
                 this.vb = vb;
                 this.streamlineSamplepoints = streamlineSamplepoints;
                 this.numVerts = numVerts;
+                this.verts = verts;
             }
         }
         List<Streamline> streamlines = new List<Streamline>();
@@ -223,9 +225,9 @@ namespace Flowvis
 
         /// <summary>
         /// isRendering stops re-entry. Render is called from mouse handlers, from property setters
-        /// and from the worker thread, and Application.DoEvents inside the loop can dispatch more
-        /// events. The loop repeats frames until the eased camera values reach their targets.
-        /// Nothing is drawn before a data texture is set.
+        /// and, through Invoke, for the worker thread, and Application.DoEvents inside the loop can
+        /// dispatch more events. The loop repeats frames until the eased camera values reach their
+        /// targets. Nothing is drawn before a data texture is set.
         /// </summary>
         public void Render()
         {
@@ -482,7 +484,8 @@ namespace Flowvis
             #endregion
 
             #region white noise
-            whiteNoise = Texture.FromStream(device, File.OpenRead("whitenoise.png"), Usage.None, Pool.Managed);
+            using (FileStream whiteNoiseFile = File.OpenRead("whitenoise.png"))
+                whiteNoise = Texture.FromStream(device, whiteNoiseFile, Usage.None, Pool.Managed);
             effect.SetValue("texWhiteNoise", whiteNoise);
             #endregion
             #endregion
@@ -562,9 +565,11 @@ namespace Flowvis
             VertexBuffer vb = (VertexBuffer)sender;
             try
             {
-                //copy streamlineList into vb
+                //copy streamlineList into vb; a buffer that is created again after a device reset
+                //gets its own streamline's vertices back
                 CustomVertex.PositionColored[] verts = (CustomVertex.PositionColored[])(vb.Lock(0, 0));
-                this.streamlineVerts.ToArray().CopyTo(verts, 0);
+                Streamline streamline = streamlines.Find(delegate(Streamline s) { return s.vb == vb; });
+                (streamline.vb == vb ? streamline.verts : this.streamlineVerts.ToArray()).CopyTo(verts, 0);
                 vb.Unlock();
             }
             catch (Exception) { }
@@ -657,6 +662,7 @@ namespace Flowvis
             if (e.Error != null)
             {
                 Console.WriteLine(e.Error.Message);
+                FinalizeStreamlineIntegration(false);
             }
             else if (e.Cancelled)
             {
@@ -703,7 +709,7 @@ namespace Flowvis
                 if (!shuttingDown && FindSeedpointCandidate(streamlines[currentIndex], ref startPositionInCurrentStreamline, ref newSeedPoint, worker, e))
                 {
                     CreateStreamline(newSeedPoint, worker, e);
-                    Render();
+                    d3dPanel.Invoke(new MethodInvoker(Render));
                     worker.ReportProgress(1);
                 }
                 else
@@ -769,15 +775,19 @@ namespace Flowvis
                         // visualize integrationlookupline for debugging purposes
                         debugDrawStart = streamlineSamplepoints[i] - (newSeedPoint - streamlineSamplepoints[i]);
                         debugDrawEnd = streamlineSamplepoints[i] + (newSeedPoint - streamlineSamplepoints[i]);
-                        if (vertexBufferDebug != null)
-                            vertexBufferDebug.Dispose();
-                        if (vertexBufferDebug == null || (vertexBufferDebug != null && vertexBufferDebug.Disposed))
+                        // the UI thread, which draws with the device, rebuilds the buffer and renders
+                        d3dPanel.Invoke(new MethodInvoker(delegate
                         {
-                            vertexBufferDebug = new VertexBuffer(typeof(CustomVertex.PositionColored), 2, device, Usage.WriteOnly, CustomVertex.PositionColored.Format, Pool.Default);
-                            vertexBufferDebug.Created += new EventHandler(this.OnCreateDebug);
-                            OnCreateDebug(vertexBufferDebug, null);
-                        }
-                        Render();
+                            if (vertexBufferDebug != null)
+                                vertexBufferDebug.Dispose();
+                            if (vertexBufferDebug == null || (vertexBufferDebug != null && vertexBufferDebug.Disposed))
+                            {
+                                vertexBufferDebug = new VertexBuffer(typeof(CustomVertex.PositionColored), 2, device, Usage.WriteOnly, CustomVertex.PositionColored.Format, Pool.Default);
+                                vertexBufferDebug.Created += new EventHandler(this.OnCreateDebug);
+                                OnCreateDebug(vertexBufferDebug, null);
+                            }
+                            Render();
+                        }));
                     }
                 }
                 if (!found)
@@ -802,8 +812,8 @@ namespace Flowvis
                 return;
             }
 
-            // streamlineVerts is a shared field. It is reused per streamline and is read later by
-            // OnCreateStreamline when the buffer is filled or recreated.
+            // streamlineVerts is a shared field. It is reused per streamline and is read by
+            // OnCreateStreamline when the buffer is first filled; the streamline keeps a copy.
             streamlineVerts.Clear();
             List<Vector2> streamlineSamplepoints = new List<Vector2>();
 
@@ -870,11 +880,15 @@ namespace Flowvis
                 // add sample points to "list of lists" which will be used when checking if distance between seedpoint is far enough away
                 streamlineSamplepoints.ForEach(AddToGrid);
 
-                // save streamline in vertexbuffer to be used for rendering
-                VertexBuffer vb = new VertexBuffer(typeof(CustomVertex.PositionColored), streamlineVerts.Count, device, Usage.Dynamic, CustomVertex.PositionColored.Format, Pool.Default);
-                OnCreateStreamline(vb, null);
-                vb.Created += new EventHandler(this.OnCreateStreamline);
-                streamlines.Add(new Streamline(vb, streamlineSamplepoints, streamlineVerts.Count));
+                // save streamline in vertexbuffer to be used for rendering; the UI thread, which
+                // draws with the device, makes the buffer and adds the line for the worker
+                d3dPanel.Invoke(new MethodInvoker(delegate
+                {
+                    VertexBuffer vb = new VertexBuffer(typeof(CustomVertex.PositionColored), streamlineVerts.Count, device, Usage.Dynamic, CustomVertex.PositionColored.Format, Pool.Default);
+                    OnCreateStreamline(vb, null);
+                    vb.Created += new EventHandler(this.OnCreateStreamline);
+                    streamlines.Add(new Streamline(vb, streamlineSamplepoints, streamlineVerts.Count, streamlineVerts.ToArray()));
+                }));
             }
         }
 
@@ -890,8 +904,8 @@ namespace Flowvis
         }
 
         /// <summary>
-        /// Steps a particle from startPoint, which is in grid cells, for at most 5000 steps per
-        /// counter cycle. It stops when the particle comes within dSep*dTest of an existing
+        /// Steps a particle from startPoint, which is in grid cells, for at most 5000 steps. It
+        /// stops when the particle comes within dSep*dTest of an existing
         /// streamline, leaves the grid, or moves less than singularityThreshold over a check
         /// interval. Each accepted step appends one vertex and one sample in view space. Tapering
         /// and glyph mapping then rewrite the tail of the vertex list in place.
@@ -983,12 +997,10 @@ namespace Flowvis
                         currPoint += IntegrateStreamline(currPoint, forward, dT, integrationMethod);
                     }
 
-                    // The counter is reset to 0 whenever it reaches a multiple of 2000, including
-                    // at step 0. So the 5000-step limit on the loop is never reached for a line
-                    // that keeps moving, and such a line only stops through the other conditions.
+                    // The reference position is taken at steps 0, 2000 and 4000, so a line that
+                    // keeps moving, such as one on a closed orbit, still ends after 5000 steps.
                     if (streamlineCount % 2000 == 0)   //check for singularities every x integration steps
                     {
-                        streamlineCount = 0;
                         oldPos.X = currPos2D.X;
                         oldPos.Y = currPos2D.Y;
                     }

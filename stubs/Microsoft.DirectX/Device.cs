@@ -166,12 +166,14 @@ namespace Microsoft.DirectX.Direct3D
 
     /// <summary>
     /// A device bound to its render window. It keeps what is set on it; the drawing calls draw
-    /// nothing.
+    /// nothing. A resize of the window resets it, and a reset loses the vertex buffers in the
+    /// default pool, which are then created again, empty.
     /// </summary>
     public class Device
     {
         private Control renderWindow;
         private Surface renderTarget;
+        internal System.Collections.Generic.List<VertexBuffer> defaultPoolBuffers = new System.Collections.Generic.List<VertexBuffer>();
 
         public RenderStates RenderState = new RenderStates();
         public IndexedStates<Sampler> SamplerState = new IndexedStates<Sampler>();
@@ -187,6 +189,7 @@ namespace Microsoft.DirectX.Direct3D
         {
             this.renderWindow = renderWindow;
             renderTarget = new Surface();
+            renderWindow.Resize += delegate { Reset(presentationParameters); };
         }
 
         /// <summary>
@@ -206,6 +209,8 @@ namespace Microsoft.DirectX.Direct3D
 
         public void Reset(params PresentParameters[] presentationParameters)
         {
+            foreach (VertexBuffer buffer in defaultPoolBuffers.ToArray())
+                buffer.CreateAgain();
             if (DeviceReset != null)
                 DeviceReset(this, EventArgs.Empty);
         }

@@ -1,6 +1,6 @@
 // Stands in for Managed DirectX (Microsoft.DirectX.Direct3D), which no registry serves and which
-// cannot run here: vertex buffers and textures that keep what is written to them, and a mesh,
-// sprite and surface that draw nothing.
+// cannot run here: vertex buffers and textures that keep what is written to them (until a device
+// reset loses a buffer in the default pool), and a mesh, sprite and surface that draw nothing.
 using System;
 using System.Drawing;
 using System.IO;
@@ -63,17 +63,28 @@ namespace Microsoft.DirectX.Direct3D
     {
         private Array vertices;
         private bool disposed;
+        private Device device;
 
-        // The buffer is never lost, so it is never created again.
-        public event EventHandler Created
-        {
-            add { }
-            remove { }
-        }
+        /// <summary>
+        /// Raised when a device reset has created the buffer again.
+        /// </summary>
+        public event EventHandler Created;
 
         public VertexBuffer(Type typeVertexType, int numVerts, Device device, Usage usage, VertexFormats vertexFormat, Pool pool)
         {
             vertices = Array.CreateInstance(typeVertexType, numVerts);
+            if (pool == Pool.Default)
+            {
+                this.device = device;
+                device.defaultPoolBuffers.Add(this);
+            }
+        }
+
+        internal void CreateAgain()
+        {
+            vertices = Array.CreateInstance(vertices.GetType().GetElementType(), vertices.Length);
+            if (Created != null)
+                Created(this, EventArgs.Empty);
         }
 
         public Array Lock(int offsetToLock, LockFlags flags)
@@ -93,6 +104,8 @@ namespace Microsoft.DirectX.Direct3D
         public void Dispose()
         {
             disposed = true;
+            if (device != null)
+                device.defaultPoolBuffers.Remove(this);
         }
     }
 

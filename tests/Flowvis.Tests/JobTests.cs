@@ -278,6 +278,19 @@ namespace Flowvis.Tests
             Assert.Equal("Pressure", Legend(Control<Transfer>("transferStreamlines"))[0]);
             Control<CheckBox>("checkBoxRenderSingularities").Checked = false;
             Assert.False(Renderer.RenderSingularities);
+
+            // A line on a closed orbit, here a limit cycle of radius 0.6 taking about 3000 steps
+            // round, still ends after 5000 steps each way.
+            Open(WriteFlow("cycle", Range(24, 2), Range(24, 2), (x, y) =>
+            {
+                float dx = x - 1, dy = y - 1, r = (float)Math.Sqrt(dx * dx + dy * dy);
+                return new float[] { (-dy + (0.6f - r) * dx) / r, (dx + (0.6f - r) * dy) / r, 0, x + y, 1 };
+            }));
+            slide("DT", 300);
+            slide("SingularityThreshold", 1);
+            Call(flows, "checkBoxStreamlinesLayer_MouseClick", null, Click(5));
+            WaitForStreamlines();
+            Assert.InRange(Streamlines.Max(line => line.Count), 5000, 10000);
         }
 
         [Fact]
@@ -300,6 +313,21 @@ namespace Flowvis.Tests
             RenderPanelMouse("MouseUp", MouseButtons.Left, px, py);
             Vector2 expected = new Vector2((2f * px / panel.Width - 1) * panel.Width / panel.Height, 2f * py / panel.Height - 1);
             Assert.Contains(Streamlines.Single(), p => Math.Abs(p.X - expected.X) < 1e-3 && Math.Abs(p.Y - expected.Y) < 1e-3);
+
+            // A resize resets the device, which creates the lines' buffers again: each gets its
+            // own line's vertices back.
+            RenderPanelMouse("MouseDown", MouseButtons.Left, px * 2, py * 3);
+            RenderPanelMouse("MouseUp", MouseButtons.Left, px * 2, py * 3);
+            List<VertexBuffer> buffers = Get<System.Collections.IList>(Renderer, "streamlines").Cast<object>().Select(s => Get<VertexBuffer>(s, "vb")).ToList();
+            List<Array> drawn = buffers.Select(b => b.Lock(0, 0)).ToList();
+            flows.Width -= 50;
+            Application.DoEvents();
+            Assert.Equal(2, buffers.Count);
+            for (int i = 0; i < buffers.Count; i++)
+            {
+                Assert.NotSame(drawn[i], buffers[i].Lock(0, 0));
+                Assert.Equal(drawn[i], buffers[i].Lock(0, 0));
+            }
 
             Call(flows, "buttonClearStreamlines_Click", null, EventArgs.Empty);
             Assert.Empty(Streamlines);
