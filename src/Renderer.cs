@@ -328,11 +328,7 @@ namespace Flowvis
                 {
                     effect.Technique = "Streamlines";
                     device.VertexFormat = CustomVertex.PositionColored.Format;
-                    try
-                    {
-                        streamlines.ForEach(RenderStreamline);
-                    }
-                    catch (InvalidOperationException) { }   //the worker has changed the collection, but better chance next frame
+                    streamlines.ForEach(RenderStreamline);
                 }
                 #endregion
                 #region singularities

@@ -139,7 +139,6 @@ namespace Microsoft.DirectX.Direct3D
         /// </summary>
         public static Texture FromStream(Device device, Stream stream, Usage usage, Pool pool)
         {
-            using (stream)
             using (Bitmap bitmap = new Bitmap(stream))
             {
                 Texture texture = new Texture(device, bitmap.Width, bitmap.Height, 1, usage, Format.A8R8G8B8, pool);
